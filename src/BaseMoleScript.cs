@@ -20,7 +20,6 @@ public class BaseMoleScript : MonoBehaviour {
 		setScaleTime (_angle);
 
 		if (_angle >= ESCAPED_ANGLE) {
-			_speed = 0;
 			escaped ();
 			Destroy (gameObject);
 		}
