@@ -148,11 +148,11 @@ public class JobTests {
 		Assert.False (Game.Shown ("pause"));
 		Assert.True (Game.Shown ("play") && Game.Shown ("home") && Game.Shown ("restart") && Game.Shown ("blackout"));
 		float scale = mole.transform.localScale.x;
-		int out_ = Game.MolesOut ();
+		int moles = Game.MolesOut ();
 		Player.Wait (5);
 		Player.Tap (mole);
 		Assert.Equal (scale, mole.transform.localScale.x);
-		Assert.Equal (out_, Game.MolesOut ());
+		Assert.Equal (moles, Game.MolesOut ());
 		Assert.Equal ("0", Game.Text ("score"));
 
 		Game.Tap ("pause");
