@@ -39,6 +39,12 @@ static class Game {
 		return done ();
 	}
 
+	/// <summary>Steps until an object of that name is out, and gives it.</summary>
+	public static GameObject WaitFor (string name) {
+		Assert.True (Until (() => Find (name) != null));
+		return Find (name);
+	}
+
 	/// <summary>Plays on until the round is over and the camera is on the score screen.</summary>
 	public static void FinishRound () {
 		Assert.True (Until (() => !GameControlScript.gameRunning (), 600));

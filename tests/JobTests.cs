@@ -54,8 +54,7 @@ public class JobTests {
 		Game.Start ();
 		Game.Play ("king");
 
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		Player.Tap (Game.Find ("mole(Clone)"));
+		Player.Tap (Game.WaitFor ("mole(Clone)"));
 		Assert.Equal ("1", Game.Text ("score"));
 		Assert.True (Game.Until (() => Camera.main.GetComponent<AudioSource> ().pitch > 1));
 
@@ -96,7 +95,7 @@ public class JobTests {
 		Game.Play ("devil");
 		Transform bar = Game.Find ("speed_outline/speed_bar_progress").transform;
 
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
+		Game.WaitFor ("mole(Clone)");
 		Player.Step ();
 		float drained = bar.localScale.x;
 		Assert.True (drained < 1);
@@ -115,8 +114,7 @@ public class JobTests {
 		Game.Start ();
 		Game.Play ("king");
 
-		Assert.True (Game.Until (() => Game.Find ("bomb_mole(Clone)") != null));
-		GameObject bomb = Game.Find ("bomb_mole(Clone)");
+		GameObject bomb = Game.WaitFor ("bomb_mole(Clone)");
 		Transform hole = bomb.transform.parent;
 		string row = bomb.GetComponent<Renderer> ().sortingLayerName;
 		Player.Tap (bomb);
@@ -127,8 +125,7 @@ public class JobTests {
 		Assert.True (explosion.transform.localScale.x < 1);
 		Assert.True (Game.Until (() => explosion == null, 1));
 
-		Assert.True (Game.Until (() => Game.Find ("knight_mole(Clone)") != null));
-		GameObject knight = Game.Find ("knight_mole(Clone)");
+		GameObject knight = Game.WaitFor ("knight_mole(Clone)");
 		Player.Tap (knight);
 		Assert.Equal ("-1", Game.Text ("score"));
 		Assert.True (knight != null);
@@ -140,8 +137,7 @@ public class JobTests {
 	public void PauseFreezesTheRoundUntilTappedAgain () {
 		Game.Start ();
 		Game.Play ("king");
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		GameObject mole = Game.Find ("mole(Clone)");
+		GameObject mole = Game.WaitFor ("mole(Clone)");
 
 		Game.Tap ("pause");
 		Assert.True (GameControlScript.paused);
@@ -172,8 +168,7 @@ public class JobTests {
 		Game.Tap ("home");
 		Assert.True (GameControlScript.gameStarted);
 
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		Player.Tap (Game.Find ("mole(Clone)"));
+		Player.Tap (Game.WaitFor ("mole(Clone)"));
 		Game.Tap ("pause");
 		Game.Tap ("home");
 		Assert.False (GameControlScript.gameStarted);
@@ -195,8 +190,7 @@ public class JobTests {
 	public void RestartFromThePauseOverlayStartsTheRoundAfresh () {
 		Game.Start ();
 		Game.Play ("king");
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		Player.Tap (Game.Find ("mole(Clone)"));
+		Player.Tap (Game.WaitFor ("mole(Clone)"));
 		Game.Tap ("restart");
 		Assert.Equal (1, GameControlScript.getInstance ().score);
 
@@ -215,8 +209,7 @@ public class JobTests {
 	public void PlayAgainStartsANewRoundOfTheSameMode () {
 		Game.Start ();
 		Game.Play ("lover");
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		Player.Tap (Game.Find ("mole(Clone)"));
+		Player.Tap (Game.WaitFor ("mole(Clone)"));
 		Game.FinishRound ();
 
 		Game.Tap ("final_score/big_restart");
@@ -252,8 +245,7 @@ public class JobTests {
 	public void ANewBestIsReportedAndTheModesScoresAreLoadedOnPickingIt () {
 		Game.Start ();
 		Assert.Contains ("No scores loaded", Game.Output (() => Game.Play ("lover")));
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		Player.Tap (Game.Find ("mole(Clone)"));
+		Player.Tap (Game.WaitFor ("mole(Clone)"));
 		Game.Tap ("pause");
 		Game.Tap ("home");
 		Player.Wait (3.5f);
@@ -311,11 +303,12 @@ public class JobTests {
 		Assert.Equal (99, blackout.sortingOrder);
 
 		Game.Play ("lover");
-		Assert.True (Game.Until (() => Game.Find ("mole(Clone)") != null));
-		Assert.Equal (row (Game.Find ("mole(Clone)")), layer (Game.Find ("mole(Clone)")));
-		Assert.True (Game.Until (() => Game.Find ("lover(Clone)") != null));
-		Assert.Equal (row (Game.Find ("heart_broken(Clone)")), layer (Game.Find ("heart_broken(Clone)")));
-		Assert.Equal (row (Game.Find ("lover(Clone)")), layer (Game.Find ("lover(Clone)")));
+		GameObject mole = Game.WaitFor ("mole(Clone)");
+		Assert.Equal (row (mole), layer (mole));
+		GameObject lover = Game.WaitFor ("lover(Clone)");
+		GameObject heart = Game.Find ("heart_broken(Clone)");
+		Assert.Equal (row (heart), layer (heart));
+		Assert.Equal (row (lover), layer (lover));
 
 		Game.FinishRound ();
 		Assert.Equal (1, Game.Find ("final_score").GetComponent<MeshRenderer> ().sortingOrder);
