@@ -39,7 +39,7 @@ public class GameCenterBoardScript : MonoBehaviour {
 
         GetComponent<SpriteRenderer>().color = new Color (1f, 1f, 1f);
 
-        IsUserAuthenticated ();
+        Social.ShowLeaderboardUI ();
     }
 
     private double gerPercentage(float percentage) {

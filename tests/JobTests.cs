@@ -257,7 +257,7 @@ public class JobTests {
 		GameObject board = Game.Find ("gamecenter_board");
 		board.SendMessage ("OnMouseDown");
 		Assert.Equal (new Color (0.7f, 0.7f, 0.7f), board.GetComponent<SpriteRenderer> ().color);
-		board.SendMessage ("OnMouseUp");
+		Assert.Contains ("Social ShowLeaderboardUI\n", Game.Output (() => board.SendMessage ("OnMouseUp")));
 		Assert.Equal (new Color (1, 1, 1), board.GetComponent<SpriteRenderer> ().color);
 	}
 

@@ -53,5 +53,10 @@ namespace UnityEngine {
 		public static void LoadScores (string board, Action<IScore[]> callback) {
 			callback (_boards.ContainsKey (board) ? _boards[board].ToArray () : new IScore[0]);
 		}
+
+		// The platform's leaderboard screen: it prints that it would be shown.
+		public static void ShowLeaderboardUI () {
+			Console.WriteLine ("Social ShowLeaderboardUI");
+		}
 	}
 }
