@@ -223,9 +223,11 @@ public class GameControlScript : MonoBehaviour {
 		}
 
 
-		// resetScore runs at the first spawn of a round and again when the score screen finishes,
-		// so _lastScore shows the most recent finished round.
-		_lastScore = score;
+		// resetScore runs at the first spawn of a round and again when the score screen finishes;
+		// only the latter, with moles counted, keeps the score, so _lastScore shows the most recent
+		// finished round.
+		if (_molesCreated > 0 || _bombsCreated > 0)
+			_lastScore = score;
 
 		if (score > _bestScore) {
 			_bestScore = score;

@@ -221,6 +221,9 @@ public class JobTests {
 		Assert.True (Game.Shown ("heart_2"));
 		Assert.True (Game.Until (() => Game.MolesOut () > 0, 3));
 		Assert.Equal ("1", Game.Text ("score_last"));
+
+		Game.FinishRound ();
+		Assert.Equal ("1", Game.Text ("score_last"));
 	}
 
 	[Fact]
