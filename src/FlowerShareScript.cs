@@ -40,9 +40,9 @@ public class FlowerShareScript : MonoBehaviour {
     private string getShareMessage () {
         string gameMode;
         string scoreAction;
-        // Mode 2 and 3 get their own names; any other value is treated as the King mode.
+        // Lives and Timing get their own names; any other value is treated as the King mode.
         switch (GameControlScript.gameMode) {
-            case 2:
+            case GameMode.LIVES:
                 if (Application.systemLanguage == SystemLanguage.Portuguese) {
                     gameMode = "Toupeira Amorosa";
                     scoreAction = "fiz";
@@ -57,7 +57,7 @@ public class FlowerShareScript : MonoBehaviour {
                     scoreAction = "scored";
                 }
                 break;
-            case 3:
+            case GameMode.TIMING:
                 if (Application.systemLanguage == SystemLanguage.Portuguese) {
                     gameMode = "Toupeira Demônio";
                     scoreAction = "durei";
@@ -108,13 +108,13 @@ public class FlowerShareScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any mode other than 2 or 3 maps to "King", matching the default in the share message.
+    /// Any mode other than Lives or Timing maps to "King", matching the default in the share message.
     /// </summary>
     private string getGameType () {
         switch (GameControlScript.gameMode) {
-            case 2:
+            case GameMode.LIVES:
                 return "Lover";
-            case 3:
+            case GameMode.TIMING:
                 return "Demon";
             default:
                 return "King";
