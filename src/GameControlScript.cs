@@ -390,7 +390,7 @@ public class GameControlScript : MonoBehaviour {
 			BombMoleScript bombMole = newMole.GetComponent<BombMoleScript>();
 			// Holders are grouped in fours; holders 0 to 3 use layer 1, 4 to 7 layer 2, and 8 to
 			// 11 layer 3.
-			bombMole.setSortingLayer(((int)Mathf.Floor(holderNum/4))+1);
+			bombMole.setSortingLayer(holderNum/4 + 1);
 			// Smaller _speed means faster spawns and a spawn speed nearer 0.9; at _speed 1 this
 			// gives 1.0.
 			bombMole.setSpeed (0.9f + (0.1f/_speed));
@@ -402,7 +402,7 @@ public class GameControlScript : MonoBehaviour {
 			newMole.transform.localPosition = new Vector3(0, 0, 0);
 
 			KnightMoleScript knight = newMole.GetComponent<KnightMoleScript>();
-			knight.setSortingLayer(((int)Mathf.Floor(holderNum/4))+1);
+			knight.setSortingLayer(holderNum/4 + 1);
 			knight.setSpeed (0.85f + (0.15f/_speed));
 		} else if (UnityEngine.Random.seed % 4 == 0) {
 			checkSpeed();
@@ -412,7 +412,7 @@ public class GameControlScript : MonoBehaviour {
 			newMole.transform.localPosition = new Vector3(0, 0, 0);
 
 			FastMoleScript fastMole = newMole.GetComponent<FastMoleScript>();
-			fastMole.setSortingLayer(((int)Mathf.Floor(holderNum/4))+1);
+			fastMole.setSortingLayer(holderNum/4 + 1);
 			fastMole.setSpeed (0.95f + (0.05f/_speed));
 		}else{
 			increaseSpeed();
@@ -422,7 +422,7 @@ public class GameControlScript : MonoBehaviour {
 			newMole.transform.localPosition = new Vector3(0, 0, 0);
 
 			MoleScript mole = newMole.GetComponent<MoleScript>();
-			mole.setSortingLayer(((int)Mathf.Floor(holderNum/4))+1);
+			mole.setSortingLayer(holderNum/4 + 1);
 			mole.setSpeed (0.85f + (0.15f/_speed));
 		}
 	}
