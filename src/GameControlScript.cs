@@ -257,8 +257,7 @@ public class GameControlScript : MonoBehaviour {
 		if (Camera.main.GetComponent<CameraScript>().GetComponent<AudioSource>().pitch != getMusicPitch())
 			Camera.main.GetComponent<CameraScript>().GetComponent<AudioSource>().pitch = getMusicPitch();
 
-		bool running = gameRunning();
-		if (running){
+		if (gameRunning()){
 			if (_showingScore)
 				return;
 
@@ -453,8 +452,8 @@ public class GameControlScript : MonoBehaviour {
 
 		// t is normalised to t/d. At t = d the polynomial equals 1, so _speed falls from 1 to 1 -
 		// 0.97 = 0.03.
-		float interpol = (t /= d);
-		p1 = interpol * t;
+		t /= d;
+		p1 = t * t;
 		p2 = p1 * t;
 		p3 = p2 * p1;
 
@@ -596,8 +595,7 @@ public class GameControlScript : MonoBehaviour {
 		if (PlayerPrefs.HasKey ("dateString")) {
 			// The time is stored as the string form of DateTime.ToBinary and read back with
 			// FromBinary.
-			long temp = Convert.ToInt64 (PlayerPrefs.GetString ("dateString"));
-			oldDate = DateTime.FromBinary (temp);
+			oldDate = DateTime.FromBinary (Convert.ToInt64 (PlayerPrefs.GetString ("dateString")));
 		} else {
 			oldDate = System.DateTime.Now;
 		}
