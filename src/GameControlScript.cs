@@ -273,19 +273,19 @@ public class GameControlScript : MonoBehaviour {
 			// A new mole spawns once _time passes twice _speed, so a _speed of 1 means one spawn
 			// every 2 seconds.
 			if (_time > _speed*2) {
-				bool created = false;
+				bool hasEmptyHolder = false;
 
 				// First checks that at least one of the 12 holders is empty; without it the random
 				// search below could loop forever.
 				for (int i = 0; i < 12; i++) {
 					GameObject holder = GameObject.Find ("mole_holder_" + i);
 					if (holder.transform.childCount == 0) {
-						created = true;
+						hasEmptyHolder = true;
 						break;
 					}
 				}
 
-				if (created) {
+				if (hasEmptyHolder) {
 					int holder = UnityEngine.Random.Range(0, 12);
 
 					while (GameObject.Find ("mole_holder_" + holder).transform.childCount > 0)
