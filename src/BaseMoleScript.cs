@@ -5,8 +5,8 @@ using UnityEngine;
 /// and at 207 degrees it has escaped. With no speed (the mode buttons) it never moves.
 /// </summary>
 public class BaseMoleScript : MonoBehaviour {
-	private const float RESTING_ANGLE = 2.3561945f; //135
-	private const float ESCAPED_ANGLE = 3.6128316f; //207
+	public const float RESTING_ANGLE = 2.3561945f; //135
+	public const float ESCAPED_ANGLE = 3.6128316f; //207
 
 	private float _angle;
 	private float _speed;

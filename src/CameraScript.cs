@@ -14,6 +14,6 @@ public class CameraScript : MonoBehaviour {
 	}
 
 	private void showMole (GameObject mole, float delay) {
-		iTween.ValueTo (mole, iTween.Hash ("from", 0f, "to", 2.3561945f, "time", 1f, "delay", delay, "onupdate", "setScaleTime"));
+		iTween.ValueTo (mole, iTween.Hash ("from", 0f, "to", BaseMoleScript.RESTING_ANGLE, "time", 1f, "delay", delay, "onupdate", "setScaleTime"));
 	}
 }

@@ -53,8 +53,8 @@ public class GameMode {
 	private static void hideMole(GameObject mole, float delay){
 		Hashtable values = new Hashtable();
 		// The radian values are 135 and 207 degrees, passed each frame to setScaleTime.
-		values.Add("from", 2.3561945f); //135
-		values.Add("to", 3.6128316f); //207
+		values.Add("from", BaseMoleScript.RESTING_ANGLE);
+		values.Add("to", BaseMoleScript.ESCAPED_ANGLE);
 		values.Add("time", 1f);
 		values.Add("delay", delay);
 		values.Add("onupdate", "setScaleTime");
