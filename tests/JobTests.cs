@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of DESIGN.md section 7, through the scene and the scripts as the game joins them.</summary>
+/// <summary>One test a job, through the scene and the scripts as the game joins them.</summary>
 public class JobTests {
 	[Fact]
 	public void StartShowsTheModesScreen () {
